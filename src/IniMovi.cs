@@ -142,5 +142,6 @@ public class IniMovi : MonoBehaviour
         if (morreu) return;
         morreu = true;
         Destroy(this.gameObject);
+        player.gameObject.SendMessage("InimigoMorreu");
     }
 }

@@ -120,6 +120,13 @@ public class Movimento : MonoBehaviour
             // stops.
             float direction = transform.localScale.x > 0 ? 1 : -1;
             poderRb.velocity = Vector2.right * direction * velocidadePoderPlayer;
+
+            PoderMov poder = poderObj.GetComponent<PoderMov>();
+            if (poder != null)
+            {
+                poder.direcao = (int)direction;
+                poder.velocidade = velocidadePoderPlayer;
+            }
         }
     }
     public void Ini()
