@@ -39,9 +39,9 @@ public static class Exemplo
     // A button's name clicks it; any other line is the keys held (- for none) and a number of frames.
     public static void Executar(string linha)
     {
-        var menu = Object.FindObjectsOfType<MENU>().FirstOrDefault();
         if (botoes.Contains(linha))
         {
+            var menu = Object.FindObjectsOfType<MENU>().FirstOrDefault();
             if (menu != null) typeof(MENU).GetMethod(linha).Invoke(menu, null);
             return;
         }
