@@ -118,13 +118,13 @@ public class Movimento : MonoBehaviour
         {
             // Facing comes from the sign of the scale, which FixedUpdate keeps after movement
             // stops.
-            float direction = transform.localScale.x > 0 ? 1 : -1;
+            int direction = transform.localScale.x > 0 ? 1 : -1;
             poderRb.velocity = Vector2.right * direction * velocidadePoderPlayer;
 
             PoderMov poder = poderObj.GetComponent<PoderMov>();
             if (poder != null)
             {
-                poder.direcao = (int)direction;
+                poder.direcao = direction;
                 poder.velocidade = velocidadePoderPlayer;
             }
         }
